@@ -1,0 +1,37 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class SingleRoundControl : MonoBehaviour
+{
+    public Transform buttonPrefab;
+    public Transform parentsObj;
+    List<SingleRoundInfo> buttonList;
+
+    private void OnEnable()
+    {
+        if (buttonList == null)
+        {
+            buttonList = new List<SingleRoundInfo>();
+
+            for (int i = 0; i < 30; i++)
+            {
+                var thisSeason = Instantiate(buttonPrefab) as Transform;
+                thisSeason.SetParent(parentsObj);
+                thisSeason.localScale = Vector3.one;
+                SingleRoundInfo script = thisSeason.GetComponent<SingleRoundInfo>();
+                buttonList.Add(script);
+            }
+        }
+        SyncRound();
+    }
+
+    void SyncRound()
+    {
+        var userSeasonInfo = DataClass.Instance.userData.recordData.singleSeasonInfo[DataClass.Instance.gameData.currentSeasonNum];
+
+        for (int i = 0; i < buttonList.Count; i++)
+        {
+            buttonList[i].UpdateInfo(userSeasonInfo.roundInfo[i]);
+        }
+    }
+}
