@@ -39,7 +39,8 @@ public class GPRankHandler : MonoBehaviour {
 			
 			if (result.isSuccess) {
 				if(rankRecieve != null) {
-					rankRecieve(rankType, rankWindowType, -1);
+					GPScore score = GooglePlayManager.instance.GetLeaderBoard(leaderboardId).GetCurrentPlayerScore(span, collectType);
+					rankRecieve(rankType, rankWindowType, score == null ? -1 : score.rank);
 				}
 				KillThis();
 			}else {
