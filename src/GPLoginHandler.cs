@@ -9,7 +9,7 @@ public class GPLoginHandler : MonoBehaviour {
 	/// <summary>
 	/// With 2 attempts, a failure is followed by exactly one retry.
 	/// </summary>
-	int ttlLogin = 1;
+	int ttlLogin = 2;
 	float ttlTimeOut = 7.0f;
 
 	public Action<bool> loginRecieve;
