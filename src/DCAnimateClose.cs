@@ -16,7 +16,6 @@ public class DCAnimateClose : DCObject
 			return;
 		}
 		anim.Play("close", 0, 0.0f);
-		DCAnimation.Stop(gameObject);
 		DCAnimation.AddWaitAnim(gameObject, closeTime, base.Quit);
 	}
 }

@@ -32,7 +32,7 @@ public class TargetMover : MonoBehaviour
 
 	void Update()
 	{
-		if(!isMoving || moveStat.distance <= 0)
+		if(!isMoving)
 			return;
 
 		// Goes out to +distance, back to -distance and so on, starting at the middle.

@@ -69,7 +69,7 @@ public class UserData
             if (item == null) continue;
             foreach (var option in item.options)
             {
-                if (option.optionType == type) ret.amount = option.amount;
+                if (option.optionType == type) ret.amount += option.amount;
             }
         }
         return ret;

@@ -16,14 +16,22 @@ public class DataRulesTests
 	}
 
 	// A save file as an earlier run left it: coins and a best score in single season 0.
-	static string WriteSave(int coins, int best, int version = 2, string dir = null)
+	static string WriteSave(int coins, int best, int version = 2)
 	{
-		dir = dir ?? NewDir();
+		string dir = NewDir();
 		SingleSeasonOrigianlData.MakeList();
 		var u = new UserData { CoinNum = coins, version = version };
 		u.recordData.singleSeasonInfo.Add(new SingleSeasonData(SingleSeasonOrigianlData.list[0]));
 		u.recordData.singleSeasonInfo[0].roundInfo[0].bestScore = best;
 		Directory.CreateDirectory(Path.GetDirectoryName(SaveFile(dir)));
+		File.WriteAllBytes(SaveFile(dir), DCFileManager.ToByteArray(u));
+		return dir;
+	}
+
+	static string Rewrite(string dir, System.Action<UserData> change)
+	{
+		var u = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(SaveFile(dir)));
+		change(u);
 		File.WriteAllBytes(SaveFile(dir), DCFileManager.ToByteArray(u));
 		return dir;
 	}
@@ -116,20 +124,24 @@ public class DataRulesTests
 		AndroidDialog.last.Answer(AndroidDialogResult.NO);
 		Assert.True(Application.quitRequested);
 
-		TestScene.Start(WriteSave(0, 0, 2));
+		// An older save lacking later fields is brought up to date.
+		UserData u = TestScene.Start(Rewrite(WriteSave(0, 0, 1), old => { old.friendGameData = null; old.attRewardGetTable = null; })).userData;
 		Assert.Null(AndroidDialog.last);
+		Assert.Equal(2, u.version);
+		Assert.NotNull(u.friendGameData);
+		Assert.True(DataClass.Instance.IsAttRewardExist());
 	}
 
 	[Fact]
 	public void DataInitBackfillsMissingSeasons()
 	{
 		// A save from a build with one single season whose last round is played, and none of the others.
-		string dir = WriteSave(0, 0);
-		var u = DCFileManager.ByteArrayToObject<UserData>(File.ReadAllBytes(SaveFile(dir)));
-		var last = u.recordData.singleSeasonInfo[0].roundInfo[29];
-		last.isUnlock = true;
-		last.bestScore = 12;
-		File.WriteAllBytes(SaveFile(dir), DCFileManager.ToByteArray(u));
+		string dir = Rewrite(WriteSave(0, 0), u =>
+		{
+			var last = u.recordData.singleSeasonInfo[0].roundInfo[29];
+			last.isUnlock = true;
+			last.bestScore = 12;
+		});
 
 		GameRecordData r = TestScene.Start(dir).userData.recordData;
 		Assert.Equal(12, r.GetSingleSasonScore(0));
@@ -169,6 +181,9 @@ public class DataRulesTests
 		Assert.True(dc.TryRoundLevelUp());
 		Assert.Equal(1, g.currentSingleRound.currentLevel);
 		Assert.Equal(0, g.currentSingleRound.GetClearMissionCount());
+		dc.ResetRoundData();
+		dc.EndRound(false);                         // a lost replay keeps the best score
+		Assert.Equal(100, g.currentSingleRound.bestScore);
 		dc.NextSingleRound();
 		Assert.Same(g.currentSingleSeason.roundInfo[1], g.currentSingleRound);
 		Assert.True(g.currentSingleRound.isUnlock);

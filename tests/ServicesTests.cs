@@ -160,6 +160,7 @@ public class ServicesTests
 	[Fact]
 	public void AchievementLoad_SignedOut_ReportsFailure_AndKeepsLocalState()
 	{
+		// The game's achievements live as long as the process: take Play's state first.
 		TestScene.Start();
 		SignIn();
 		Seed("piles_of_cans", GPAchievementState.STATE_REVEALED, 0, 1);
@@ -167,7 +168,7 @@ public class ServicesTests
 		Host.Step();
 
 		TestScene.Start();
-		GooglePlayManager.instance.Achievements.Add(new GPAchievement { id = DCAchievementManager.GetAchieveID("piles_of_cans"), state = GPAchievementState.STATE_UNLOCKED, currentSteps = 1, totalSteps = 1 });
+		Seed("piles_of_cans", GPAchievementState.STATE_UNLOCKED, 1, 1);
 		bool? loaded = null;
 		new GPLoadAchievement(r => loaded = r).AchievementLoad();
 		Host.Step();

@@ -9,7 +9,7 @@ using UnityEngine;
 
 public enum GPConnectionState { STATE_UNCONFIGURED, STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
 
-public enum GP_ConnectionResultCode { SUCCESS, SIGN_IN_REQUIRED, NETWORK_ERROR, INTERNAL_ERROR, LICENSE_CHECK_FAILED, CANCELED }
+public enum GP_ConnectionResultCode { SUCCESS, NETWORK_ERROR, LICENSE_CHECK_FAILED }
 
 public class GooglePlayConnectionResult {
 	public GP_ConnectionResultCode code;
@@ -76,7 +76,6 @@ public enum GPCollectionType { GLOBAL, FRIENDS }
 
 public class GPScore {
 	public int rank;
-	public long score;
 }
 
 public class GPLeaderBoard {
@@ -87,7 +86,7 @@ public class GPLeaderBoard {
 	// The player's best and its rank among the others (the same for every span); null without a score.
 	public GPScore GetCurrentPlayerScore(GPBoardTimeSpan span, GPCollectionType collection) {
 		if (playerBest <= 0) return null;
-		return new GPScore { score = playerBest, rank = 1 + others.FindAll(s => s > playerBest).Count };
+		return new GPScore { rank = 1 + others.FindAll(s => s > playerBest).Count };
 	}
 }
 
@@ -180,7 +179,6 @@ public class SA_Singleton<T> where T : new() {
 
 public class GP_SnapshotMeta {
 	public string Title;
-	public string Description;
 	public string CoverImageUrl;
 	public long LastModifiedTimestamp;
 }
@@ -226,7 +224,6 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
 		if (ok) {
 			snapshot = new GP_Snapshot { bytes = data };
 			snapshot.meta.Title = name;
-			snapshot.meta.Description = description;
 			snapshot.meta.CoverImageUrl = "content://snapshots/" + name + ".png";
 			snapshot.meta.LastModifiedTimestamp = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
 			snapshots[name] = snapshot;
@@ -251,7 +248,7 @@ public class GooglePlaySavedGamesManager : SA_Singleton<GooglePlaySavedGamesMana
 	}
 }
 
-public enum AndroidDialogResult { YES, NO, NEUTRAL, CLOSED }
+public enum AndroidDialogResult { YES, NO, CLOSED }
 
 public class AndroidDialog {
 	// Host-facing: the dialog shown last.

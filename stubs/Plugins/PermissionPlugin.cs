@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 public class PermissionPlugin {
-	public enum AndroidPermission { READ_EXTERNAL_STORAGE, WRITE_EXTERNAL_STORAGE, CAMERA, ACCESS_FINE_LOCATION }
+	public enum AndroidPermission { READ_EXTERNAL_STORAGE, WRITE_EXTERNAL_STORAGE }
 
 	// Host-facing: what the device has granted (nothing on a fresh install).
 	public static HashSet<AndroidPermission> granted = new HashSet<AndroidPermission>();
