@@ -120,9 +120,8 @@ public class ResultSingle : DCAnimateClose
 
         GameData gameData = DataClass.Instance.gameData;
 
-        // Start value for the last count; it uses allSetTotalScore where the previous stage ended
-        // on GetTotalScore for single mode, so the two must match or the counter jumps.
-        int baseScore = gameData.playerData.allSetTotalScore + gameData.playerData.bullsEyeCount * 10;
+        // Start value for the last count: where the bullseye stage ended, so the counter does not jump.
+        int baseScore = gameData.playerData.GetTotalScore((int)GameMode.Single) + gameData.playerData.bullsEyeCount * 10;
 
         DCAnimation.Stop(gameObject);
 
