@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 3 to 7 and 12 to 15 (scene objects and UI), started where a button, Unity or the storyboard
+// Jobs 3 to 7, 10 and 12 to 15 (scene objects and UI), started where a button, Unity or the storyboard
 // starts them, then the rules they rest on.
 public class SceneUiTests
 {
@@ -223,6 +223,76 @@ public class SceneUiTests
 	}
 
 	[Fact]
+	public void BowBindsShootTheBoltAimTheArrowAndDrawTheString()
+	{
+		DataClass data = TestScene.Start();
+		GameObject chr = data.gameData.current1stModel;
+		CharOutfit outfit = chr.GetComponent<CharOutfit>();
+		var crossbowBind = chr.GetComponent<CrossbowBind>();
+		CrossbowOutfit crossbow = outfit.bowPoint.GetChild(0).GetComponent<CrossbowOutfit>();
+		GameObject bolt = crossbow.arrowObj;
+		Assert.Same(Resources.Load<GameObject>("item/aw01").transform.GetChild(0).GetComponent<MeshFilter>().mesh, crossbowBind.GetArrowMesh());
+		crossbowBind.Shoot();
+		Assert.Equal("shoot", crossbow.anim.state);
+		Host.Step(2);
+		Assert.True(bolt != null);
+		Host.Step();
+		Assert.True(bolt == null);
+		crossbowBind.LoadBolt();
+		Assert.Equal("load", crossbow.anim.state);
+
+		// A bow whose arrow head is at (0, 1, 1) and string hand at (0, 0, 0.2); the arrow is nocked at 0.
+		GameObject bow = Host.NewPrefab("bow");
+		var bowOutfit = bow.AddComponent<BowOutfit>();
+		bowOutfit.stringHandPoint = TestScene.Obj(bow, "hand", true).transform;
+		bowOutfit.stringHandPoint.localPosition = new Vector3(0, 0, 0.2f);
+		bowOutfit.arrowHeadPoint = TestScene.Obj(bow, "head", true).transform;
+		bowOutfit.arrowHeadPoint.localPosition = new Vector3(0, 1, 1);
+		Transform hand = outfit.bowPoint.FillObject(bow).GetComponent<BowOutfit>().stringHandPoint;
+		Transform arrow = outfit.arrowPoint.FillObject(Host.NewPrefab("arrow"));
+		var arrowBind = chr.AddComponent<ArrowBind>();
+		var stringBind = chr.AddComponent<BowStringBind>();
+		arrowBind.BindArrow();
+		stringBind.BindString();
+		Host.Step();
+		Assert.True(arrow.forward == new Vector3(0, 1, 1).normalized);
+		Assert.True(hand.position == Vector3.zero);
+		stringBind.UnbindString();
+		Assert.True(hand.localPosition == new Vector3(0, 0, 0.2f));
+		arrowBind.UnbindArrow();
+		Assert.Equal(0, outfit.arrowPoint.childCount);
+	}
+
+	[Fact]
+	public void CameraBindsFollowTheirObject()
+	{
+		TestScene.Start();
+		Transform cam = new GameObject("camera") { tag = "MainCamera" }.AddComponent<Camera>().transform;
+		var rig = new GameObject("rig");
+		rig.transform.eulerAngles = new Vector3(0, 30, 0);
+		var body = rig.AddComponent<Rigidbody>();
+		body.useGravity = false;
+		body.velocity = new Vector3(0, 0, 1);
+		var bind = rig.AddComponent<CamPosRotBind>();
+		bind.distance = 1.5f;
+		Host.Step();
+		// Update comes after the rigidbody step: on the body, raised by distance.
+		Assert.True(cam.position == rig.transform.position + new Vector3(0, 1.5f, 0));
+		Assert.True(cam.rotation == rig.transform.rotation);
+		// FixedUpdate comes before it: one step (0.02) behind.
+		bind.onFixedUpdate = true;
+		rig.transform.eulerAngles = new Vector3(0, 60, 0);
+		Host.Step(2);
+		Assert.Equal(rig.transform.position.z - 0.02f, cam.position.z, 4);
+		Assert.True(cam.rotation == rig.transform.rotation);
+
+		var pos = new GameObject("pos").AddComponent<PosBind>();
+		pos.target = rig.transform;
+		Host.Step();
+		Assert.True(pos.transform.position == rig.transform.position);
+	}
+
+	[Fact]
 	public void ResultSingleCountsUpAndShowsTheLevelUp()
 	{
 		DataClass data = StartRound(DCGameMode.single, 0);
@@ -306,6 +376,61 @@ public class SceneUiTests
 	}
 
 	[Fact]
+	public void EquipShopShowsTheItemAndTheRoomCameraMovesToIt()
+	{
+		TestScene.Start();
+		var shop = Show<EquipShopObj>();
+		ItemOriginalData glove = ItemOriginalData.dict["gl02"];
+		shop.UpdateShopObj(glove);
+		Assert.True(shop.itemTab.tabs[4].activeSelf);
+		Assert.False(shop.itemTab.tabs[0].activeSelf);
+		Assert.StartsWith("showcase/gl02", shop.itemAnchor[4].GetChild(0).name);
+
+		// The room: camera points i at (i, 1, 0) turned 10*i degrees.
+		var room = new GameObject("equipRoom");
+		room.SetActive(false);
+		var cam = room.AddComponent<EquipRoomCamControl>();
+		cam.camObject = new GameObject("cam");
+		Camera camera = cam.camObject.AddComponent<Camera>();
+		cam.camObject.AddComponent<Blur>();
+		cam.camObject.AddComponent<ColorCorrectionCurves>();
+		cam.camPosAnchor = new GameObject("pos");
+		cam.camRotAnchor = new GameObject("rot");
+		cam.easeType = iTween.EaseType.linear;
+		cam.camPoint = new GameObject[8];
+		for(int i = 0; i < 8; i++)
+		{
+			cam.camPoint[i] = new GameObject("point" + i);
+			cam.camPoint[i].transform.position = new Vector3(i, 1, 0);
+			cam.camPoint[i].transform.eulerAngles = new Vector3(0, 10 * i, 0);
+		}
+		room.SetActive(true);
+		Assert.False(cam.camBlur.enabled);
+		cam.StartBlur();
+		Assert.True(cam.camBlur.enabled && cam.camCorrect.enabled);
+		cam.EndBlur();
+		Assert.False(cam.camBlur.enabled || cam.camCorrect.enabled);
+
+		Transform pos = cam.camPosAnchor.transform;
+		cam.EnterRoom();
+		Host.Step();
+		Assert.True(pos.position == new Vector3(0, 1, 0));
+		Host.StepSeconds(0.5f);
+		Assert.InRange(pos.position.x, 0.3f, 0.7f);
+		Host.StepSeconds(0.6f);
+		Assert.True(pos.position == new Vector3(1, 1, 0));
+		Assert.Equal(10f, cam.camRotAnchor.transform.eulerAngles.y, 2);
+		cam.MoveToItemTab(glove.itemType);
+		Host.StepSeconds(0.6f);
+		Assert.True(pos.position == new Vector3(6, 1, 0));
+
+		cam.TurnOffCam();
+		Assert.False(camera.enabled);
+		cam.TurnOnCam();
+		Assert.True(camera.enabled);
+	}
+
+	[Fact]
 	public void HitsGoToTheScoresOfTheModeInPlay()
 	{
 		DataClass data = StartRound(DCGameMode.dual, 0);
@@ -331,6 +456,27 @@ public class SceneUiTests
 		Shoot(0.45f, 0);
 		Assert.Equal(new[] { 0, 6 }, new[] { data.gameData.friendGameScore[0], data.gameData.friendGameScore[1] });
 		Assert.Equal(1, raised);
+	}
+
+	[Fact]
+	public void RivalReleasesOnceAfterItsDelayAndSetPointsReachTheScoreboard()
+	{
+		DataClass data = StartRound(DCGameMode.dual, 0);
+		var rival = Show<RivalShot>(c => c.maxDelay = 1f);
+		Host.StepSeconds(0.1f);
+		Assert.Equal(0f, rival.gauge.value);
+		// The release comes 0.3 to maxDelay after twice startInterval: not before 0.7 s.
+		Host.StepSeconds(0.5f);
+		Assert.Equal(0.4f, rival.gauge.value, 2);
+		Assert.DoesNotContain("RELEASE", TestScene.Storyboard.sentEvents);
+		Host.StepSeconds(1f);
+		Assert.Single(TestScene.Storyboard.sentEvents, "RELEASE");
+
+		var board = Show<ScoreboardDualUI>();
+		data.gameData.playerData.SetScore(0.01f);
+		data.EndDualSet();
+		Assert.Equal("2", board.playerSetScoreText.text);
+		Assert.Equal("0", board.rivalSetScoreText.text);
 	}
 
 	[Fact]

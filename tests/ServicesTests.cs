@@ -212,6 +212,59 @@ public class ServicesTests
 		Assert.Equal(-1, rank);
 	}
 
+	[Fact]
+	public void ScoreLists_SubmitAndRank_PassTheBoard_ZeroOrSignedOut_PassNull()
+	{
+		TestScene.Start();
+		SignIn();
+		GPLeaderBoard board = GooglePlayManager.instance.GetLeaderBoard(DCConst.GetLeaderID(2));
+		GPLeaderBoard got = board;
+		GPSubmitScoreListHandler.NewGPSubmitScoreHandler(2, (type, b) => got = b).SubmitScore(0);
+		Assert.Null(got);
+		GPSubmitScoreListHandler.NewGPSubmitScoreHandler(2, (type, b) => got = b).SubmitScore(40);
+		Host.Step(2);
+		Assert.Same(board, got);
+		Assert.Equal(1, got.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL).rank);
+
+		got = null;
+		GPRankListHandler.NewGPRankListHandler(2, 0, (type, window, b) => got = b).GetRank();
+		Host.Step();
+		Assert.Same(board, got);
+
+		TestScene.Start();
+		got = board;
+		GPRankListHandler.NewGPRankListHandler(2, 0, (type, window, b) => got = b).GetRank();
+		Assert.Null(got);
+	}
+
+	[Fact]
+	public void ResultSingle_ShowsTheRankOfTheSingleTotal()
+	{
+		DataClass data = TestScene.Start();
+		SignIn();
+		GooglePlayManager.instance.GetLeaderBoard(DCConst.GetLeaderID(0)).others.AddRange(new long[] { 900, 50 });
+		GameData g = data.gameData;
+		g.gameMode = DCGameMode.single;
+		g.currentSingleSeason = data.userData.recordData.singleSeasonInfo[0];
+		g.currentSingleRound = g.currentSingleSeason.roundInfo[0];
+		g.currentSingleRound.bestScore = 300;
+		var rank = new GameObject("rankDisplay").AddComponent<RecordUIControl>();
+		rank.rankText = rank.gameObject.AddComponent<Text>();
+		GameObjectProvider.Instance.objects = new[] { TestScene.UIAnchor, rank.gameObject };
+
+		// The result popup; its parts only need to be there.
+		var go = new GameObject("result");
+		go.SetActive(false);
+		var result = go.AddComponent<ResultSingle>();
+		result.standardScore = result.bullsScore = result.levelBonus = result.newRecordMark = result.nextButton = new GameObject("part");
+		result.roundNumText = result.scoreText = result.standardScoreText = go.AddComponent<Text>();
+		result.levelUpMsg = go.AddComponent<DCTab>();
+		go.SetActive(true);
+		Assert.Equal("-", rank.rankText.text);
+		Host.Step(2);
+		Assert.Equal("2", rank.rankText.text);
+	}
+
 	// The options screen's save/load menu, as the scene lists it for GameObjectProvider.
 	static SaveLoad OpenSaveLoad()
 	{
