@@ -20,6 +20,7 @@ static class Program
 	{
 		GameObject target = Host.NewPrefab("target");
 		target.tag = "Target";
+		target.transform.position = new Vector3(0, 0, 20);
 		target.AddComponent<TargetControl>();
 		target.AddComponent<TargetMover>();
 		target.AddComponent<Collider>().isTrigger = true;
@@ -90,7 +91,6 @@ static class Program
 		control.fsm = storyboard;
 
 		GameObject target = PrefabProvider.Instance.InstancePrefab("target", null, null);
-		target.transform.position = new Vector3(0, 0, 20);
 		TargetControl face = target.GetComponent<TargetControl>();
 		GameObject player = new GameObject("player");
 		player.SetActive(false);
