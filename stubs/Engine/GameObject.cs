@@ -63,12 +63,6 @@ namespace UnityEngine
 				if(c is T t) return t;
 			return default(T);
 		}
-		public Component GetComponent(Type type)
-		{
-			foreach(Component c in components)
-				if(type.IsInstanceOfType(c)) return c;
-			return null;
-		}
 		public T[] GetComponents<T>()
 		{
 			var list = new List<T>();
@@ -79,21 +73,16 @@ namespace UnityEngine
 		/// <summary>Active objects only, this one first, then children depth-first.</summary>
 		public T GetComponentInChildren<T>()
 		{
-			T[] all = GetComponentsInChildren<T>();
-			return all.Length > 0 ? all[0] : default(T);
-		}
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-		{
 			var list = new List<T>();
-			Collect(this, list, includeInactive);
-			return list.ToArray();
+			Collect(this, list);
+			return list.Count > 0 ? list[0] : default(T);
 		}
-		static void Collect<T>(GameObject go, List<T> list, bool includeInactive)
+		static void Collect<T>(GameObject go, List<T> list)
 		{
-			if(!includeInactive && !go.activeInHierarchy) return;
+			if(!go.activeInHierarchy) return;
 			list.AddRange(go.GetComponents<T>());
 			foreach(Transform child in go.transform.children)
-				Collect(child.gameObject, list, includeInactive);
+				Collect(child.gameObject, list);
 		}
 
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
@@ -101,20 +90,18 @@ namespace UnityEngine
 			if(!Receive(methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
-		public void BroadcastMessage(string methodName, object parameter = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+		public void BroadcastMessage(string methodName, SendMessageOptions options)
 		{
-			if(!Broadcast(this, methodName, parameter) && options == SendMessageOptions.RequireReceiver)
+			if(!Broadcast(this, methodName) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 
-		static bool Broadcast(GameObject go, string methodName, object value)
+		static bool Broadcast(GameObject go, string methodName)
 		{
-			bool got = go.Receive(methodName, value);
+			bool got = go.Receive(methodName, null);
 			foreach(Transform child in go.transform.children.ToArray())
-				got |= Broadcast(child.gameObject, methodName, value);
+				got |= Broadcast(child.gameObject, methodName);
 			return got;
 		}
 

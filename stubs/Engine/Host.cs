@@ -86,12 +86,12 @@ namespace UnityEngine
 			Each("LateUpdate");
 			endOfFrameDone = frame;
 			RunCoroutines(true);
-			for(List<KeyValuePair<Object, double>> due; (due = destroyQueue.FindAll(e => e.Value <= time + 1e-6)).Count > 0; )
-				foreach(var e in due)
-				{
-					destroyQueue.Remove(e);
-					DestroyNow(e.Key);
-				}
+			Predicate<KeyValuePair<Object, double>> isDue = e => e.Value <= time + 1e-6;
+			for(List<KeyValuePair<Object, double>> due; (due = destroyQueue.FindAll(isDue)).Count > 0; )
+			{
+				destroyQueue.RemoveAll(isDue);
+				foreach(var e in due) DestroyNow(e.Key);
+			}
 		}
 
 		static List<Behaviour> Behaviours()
@@ -227,7 +227,5 @@ namespace UnityEngine
 		public static float timeScale = 1f;
 		public static float time { get { return (float)Host.time; } }
 		public static float deltaTime { get { return 0.02f * timeScale; } }
-		public static float fixedDeltaTime = 0.02f;
-		public static int frameCount { get { return Host.frame; } }
 	}
 }

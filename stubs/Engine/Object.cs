@@ -32,10 +32,8 @@ namespace UnityEngine
 			return o;
 		}
 
-		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
 		public static Object Instantiate(Object original) { return Serializer.Instantiate(original); }
-		public static T Instantiate<T>(T original) where T : Object { return (T)Serializer.Instantiate(original); }
 
 		/// <summary>Destroyed at the end of the frame in which the delay runs out.</summary>
 		public static void Destroy(Object obj, float t = 0f) { Host.QueueDestroy(obj, t); }
@@ -67,6 +65,4 @@ namespace UnityEngine
 
 	[AttributeUsage(AttributeTargets.Field)]
 	public class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)]
-	public class HideInInspector : Attribute { }
 }

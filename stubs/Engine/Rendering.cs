@@ -18,7 +18,7 @@ namespace UnityEngine
 				mats[0] = value;
 			}
 		}
-		public Material sharedMaterial { get { return material; } set { material = value; } }
+		public Material sharedMaterial { get { return material; } }
 		/// <summary>A copy of the slots; assign the array back to change them.</summary>
 		public Material[] materials
 		{
@@ -37,21 +37,11 @@ namespace UnityEngine
 
 	public class Mesh : Object { }
 	public class Material : Object { }
-	public class Texture : Object
-	{
-		public int width, height;
-	}
-
 	public enum TextureFormat { RGB24 = 3 }
 
-	public class Texture2D : Texture
+	public class Texture2D : Object
 	{
-		Texture2D() { }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap)
-		{
-			this.width = width;
-			this.height = height;
-		}
+		public Texture2D(int width, int height, TextureFormat format, bool mipmap) { }
 		public void ReadPixels(Rect source, int destX, int destY) { }
 		public void Apply() { }
 	}
@@ -99,7 +89,6 @@ namespace UnityEngine
 	public static class Debug
 	{
 		public static void Log(object message) { Console.WriteLine(message); }
-		public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
 		public static void LogError(object message) { Console.Error.WriteLine("Error: " + message); }
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 	}

@@ -54,18 +54,17 @@ namespace UnityEngine
 			return localPosition + localRotation * new Vector3(p.x * localScale.x, p.y * localScale.y, p.z * localScale.z);
 		}
 
-		public Vector3 TransformPoint(Vector3 p)
+		Vector3 TransformPoint(Vector3 p)
 		{
 			p = ToParent(p);
 			return _parent == null ? p : _parent.TransformPoint(p);
 		}
-		public Vector3 InverseTransformPoint(Vector3 p)
+		Vector3 InverseTransformPoint(Vector3 p)
 		{
 			if(_parent != null) p = _parent.InverseTransformPoint(p);
 			p = Quaternion.Inverse(localRotation) * (p - localPosition);
 			return new Vector3(p.x / localScale.x, p.y / localScale.y, p.z / localScale.z);
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 		public Vector3 TransformDirection(float x, float y, float z) { return rotation * new Vector3(x, y, z); }
 
 		public Vector3 position
@@ -83,11 +82,6 @@ namespace UnityEngine
 			get { return rotation.eulerAngles; }
 			set { rotation = Quaternion.Euler(value); }
 		}
-		public Vector3 localEulerAngles
-		{
-			get { return localRotation.eulerAngles; }
-			set { localRotation = Quaternion.Euler(value); }
-		}
 		// Scale through the parents, ignoring the skew of rotated non-uniform scales.
 		public Vector3 lossyScale
 		{
@@ -101,29 +95,21 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
-		public void Translate(Vector3 translation, Space relativeTo = Space.Self)
-		{
-			position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-		}
 		public void Translate(float x, float y, float z, Space relativeTo = Space.Self)
 		{
-			Translate(new Vector3(x, y, z), relativeTo);
+			var v = new Vector3(x, y, z);
+			position += relativeTo == Space.Self ? rotation * v : v;
 		}
 
-		public void Rotate(Vector3 eulerAngles, Space relativeTo = Space.Self)
-		{
-			if(relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(eulerAngles);
-			else rotation = Quaternion.Euler(eulerAngles) * rotation;
-		}
+		/// <summary>About the local axes.</summary>
+		public void Rotate(Vector3 eulerAngles) { localRotation = localRotation * Quaternion.Euler(eulerAngles); }
 
 		public void LookAt(Transform target) { LookAt(target.position); }
-		public void LookAt(Vector3 worldPosition) { LookAt(worldPosition, Vector3.up); }
-		public void LookAt(Vector3 worldPosition, Vector3 worldUp)
+		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 dir = worldPosition - position;
-			if(dir != Vector3.zero) rotation = Quaternion.LookRotation(dir, worldUp);
+			if(dir != Vector3.zero) rotation = Quaternion.LookRotation(dir, Vector3.up);
 		}
 	}
 
