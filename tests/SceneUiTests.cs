@@ -305,7 +305,13 @@ public class SceneUiTests
 		Host.Step(5);
 		int shown = int.Parse(result.scoreText.text);
 		Assert.InRange(shown, 1, 43);
-		Host.StepSeconds(1.5f);
+		// Each stage counts on from where the last one ended.
+		for(int i = 0; i < 75; i++)
+		{
+			Host.Step();
+			Assert.True(int.Parse(result.scoreText.text) >= shown);
+			shown = int.Parse(result.scoreText.text);
+		}
 		Assert.Equal(g.GetFinalScore().ToString("N0"), result.scoreText.text);
 		Assert.True(result.levelUpMsg.tabs[(int)SingleResult.LevelUp].activeSelf);
 		Assert.False(result.levelUpMsg.tabs[(int)SingleResult.MaxLevel].activeSelf);
