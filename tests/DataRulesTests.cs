@@ -53,10 +53,7 @@ public class DataRulesTests
 	static DataClass StartSingle(int round)
 	{
 		DataClass dc = TestScene.Start();
-		GameData g = dc.gameData;
-		g.gameMode = DCGameMode.single;
-		g.currentSingleSeason = dc.userData.recordData.singleSeasonInfo[0];
-		g.currentSingleRound = g.currentSingleSeason.roundInfo[round];
+		TestScene.Select(DCGameMode.single, round);
 		return dc;
 	}
 
@@ -326,10 +323,7 @@ public class DataRulesTests
 	public void HuntingRoundWithBullseyeMission()
 	{
 		DataClass dc = TestScene.Start();
-		GameData g = dc.gameData;
-		g.gameMode = DCGameMode.hunting;
-		g.currentHuntingSeason = dc.userData.recordData.huntingSeasonInfo[0];
-		g.currentHuntingRound = g.currentHuntingSeason.roundInfo[0];
+		GameData g = TestScene.Select(DCGameMode.hunting, 0);
 		dc.HuntingMissionReset();
 		dc.ResetRoundData();
 		Assert.Equal(5, g.PlayerRemainArrow);
@@ -350,10 +344,7 @@ public class DataRulesTests
 	static DataClass StartDuel()
 	{
 		DataClass dc = TestScene.Start();
-		GameData g = dc.gameData;
-		g.gameMode = DCGameMode.dual;
-		g.currentDualSeason = dc.userData.recordData.dualSeasonInfo[0];
-		g.currentDualRound = g.currentDualSeason.roundInfo[0];
+		TestScene.Select(DCGameMode.dual, 0);
 		dc.ResetRoundData();
 		return dc;
 	}

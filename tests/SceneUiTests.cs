@@ -63,15 +63,7 @@ public class SceneUiTests
 	static DataClass StartRound(DCGameMode mode, int round)
 	{
 		DataClass data = TestScene.Start();
-		GameData g = data.gameData;
-		GameRecordData rec = data.userData.recordData;
-		g.gameMode = mode;
-		g.currentSingleSeason = rec.singleSeasonInfo[0];
-		g.currentSingleRound = g.currentSingleSeason.roundInfo[round];
-		g.currentDualSeason = rec.dualSeasonInfo[0];
-		g.currentDualRound = g.currentDualSeason.roundInfo[round];
-		g.currentHuntingSeason = rec.huntingSeasonInfo[0];
-		g.currentHuntingRound = g.currentHuntingSeason.roundInfo[round];
+		GameData g = TestScene.Select(mode, round);
 		if(mode == DCGameMode.dual) data.ResetSetData();
 		data.ResetRoundData();
 		data.ResetShotEnvData();

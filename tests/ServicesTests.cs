@@ -243,10 +243,7 @@ public class ServicesTests
 		DataClass data = TestScene.Start();
 		SignIn();
 		GooglePlayManager.instance.GetLeaderBoard(DCConst.GetLeaderID(0)).others.AddRange(new long[] { 900, 50 });
-		GameData g = data.gameData;
-		g.gameMode = DCGameMode.single;
-		g.currentSingleSeason = data.userData.recordData.singleSeasonInfo[0];
-		g.currentSingleRound = g.currentSingleSeason.roundInfo[0];
+		GameData g = TestScene.Select(DCGameMode.single, 0);
 		g.currentSingleRound.bestScore = 300;
 		var rank = new GameObject("rankDisplay").AddComponent<RecordUIControl>();
 		rank.rankText = rank.gameObject.AddComponent<Text>();

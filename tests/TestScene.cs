@@ -75,6 +75,23 @@ public static class TestScene
 	}
 
 	/// <summary>
+	/// Selects round of season 0 in mode, as the round buttons do (every mode's current round is set).
+	/// </summary>
+	public static GameData Select(DCGameMode mode, int round)
+	{
+		GameData g = DataClass.Instance.gameData;
+		GameRecordData rec = DataClass.Instance.userData.recordData;
+		g.gameMode = mode;
+		g.currentSingleSeason = rec.singleSeasonInfo[0];
+		g.currentSingleRound = g.currentSingleSeason.roundInfo[round];
+		g.currentDualSeason = rec.dualSeasonInfo[0];
+		g.currentDualRound = g.currentDualSeason.roundInfo[round];
+		g.currentHuntingSeason = rec.huntingSeasonInfo[0];
+		g.currentHuntingRound = g.currentHuntingSeason.roundInfo[round];
+		return g;
+	}
+
+	/// <summary>
 	/// A player's arrow at position, flying along +z (not yet started).
 	/// </summary>
 	public static ArrowMove Arrow(Vector3 position)
