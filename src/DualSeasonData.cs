@@ -15,7 +15,7 @@ public class DualSeasonData
     {
     }
 
-    // Season 0 and its round 0 start unlocked.
+    // Season 0 starts unlocked. Round 0 of every season starts open; the season flag gates it.
     public DualSeasonData(DualSeasonOrigianlData original)
     {
         seasonNumber = original.seasonNumber;
@@ -25,7 +25,7 @@ public class DualSeasonData
         {
             var round = new DualRoundData();
             round.roundNumber = i;
-            round.isUnlocked = isUnlock && i == 0;
+            round.isUnlocked = i == 0;
             roundInfo.Add(round);
         }
     }

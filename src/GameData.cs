@@ -255,8 +255,8 @@ public class GameData
 
     /// <summary>
     /// Unlocks the next round, or the next season, without changing the selection. Returns false
-    /// only when the current season is the last one. Only the season flag is set there; its round 0
-    /// is left locked.
+    /// only when the current season is the last one. There only the season flag is set; its round 0
+    /// is open already.
     /// </summary>
     public bool OpenNextSingleRound() {
         if (currentRoundNum < GetCurrentSeasonRoundSize() - 1) {

@@ -15,7 +15,7 @@ public class HuntingSeasonData
     {
     }
 
-    // Season 0 and its round 0 start unlocked.
+    // Season 0 starts unlocked. Round 0 of every season starts open; the season flag gates it.
     public HuntingSeasonData(HuntingSeasonOriginalData original)
     {
         seasonNumber = original.seasonNumber;
@@ -25,7 +25,7 @@ public class HuntingSeasonData
         {
             var round = new HuntingRoundData();
             round.roundNumber = i;
-            round.isUnlock = isUnlock && i == 0;
+            round.isUnlock = i == 0;
             round.missionNumber = original.missionNumber[i];
             roundInfo.Add(round);
         }

@@ -15,7 +15,7 @@ public class SingleSeasonData
     {
     }
 
-    // Season 0 and its round 0 start unlocked.
+    // Season 0 starts unlocked. Round 0 of every season starts open; the season flag gates it.
     public SingleSeasonData(SingleSeasonOrigianlData original)
     {
         seasonNumber = original.seasonNumber;
@@ -25,7 +25,7 @@ public class SingleSeasonData
         {
             var round = new SingleRoundData();
             round.roundNumber = i;
-            round.isUnlock = isUnlock && i == 0;
+            round.isUnlock = i == 0;
             round.missonInfo = new List<SingleMissionData>();
             foreach (var mission in original.missions)
             {

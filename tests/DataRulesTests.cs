@@ -68,7 +68,7 @@ public class DataRulesTests
 		Assert.True(r.singleSeasonInfo[0].isUnlock && r.singleSeasonInfo[0].roundInfo[0].isUnlock);
 		Assert.True(r.dualSeasonInfo[0].isUnlock && r.dualSeasonInfo[0].roundInfo[0].isUnlocked);
 		Assert.True(r.huntingSeasonInfo[0].isUnlock && r.huntingSeasonInfo[0].roundInfo[0].isUnlock);
-		Assert.False(r.singleSeasonInfo[0].roundInfo[1].isUnlock || r.singleSeasonInfo[1].isUnlock || r.dualSeasonInfo[1].roundInfo[0].isUnlocked);
+		Assert.False(r.singleSeasonInfo[0].roundInfo[1].isUnlock || r.singleSeasonInfo[1].isUnlock || r.dualSeasonInfo[1].isUnlock || r.huntingSeasonInfo[1].isUnlock);
 		Assert.Equal(new[] { "bw01", "aw01", "bs01", "qv01", "gl01", "ch01" },
 			System.Array.ConvertAll((ItemType[])System.Enum.GetValues(typeof(ItemType)), t => u.GetEquippedItem(t).id));
 		Assert.Equal(30, dc.gameData.GetFinalOptionAmt(ItemOptionType.Range));
@@ -142,7 +142,7 @@ public class DataRulesTests
 
 		GameRecordData r = TestScene.Start(dir).userData.recordData;
 		Assert.Equal(12, r.GetSingleSasonScore(0));
-		Assert.True(r.singleSeasonInfo[1].isUnlock);
+		Assert.True(r.singleSeasonInfo[1].isUnlock && r.singleSeasonInfo[1].roundInfo[0].isUnlock);
 		Assert.True(r.dualSeasonInfo[0].isUnlock && !r.dualSeasonInfo[1].isUnlock);
 	}
 
@@ -313,10 +313,27 @@ public class DataRulesTests
 
 		g.currentSingleRound = r.singleSeasonInfo[0].roundInfo[29];
 		Assert.True(g.TryUnlockNextRound());        // a bonus round opens the next one anyway
-		Assert.True(r.singleSeasonInfo[1].isUnlock);
+		Assert.True(r.singleSeasonInfo[1].isUnlock && r.singleSeasonInfo[1].roundInfo[0].isUnlock);
+		Assert.False(r.singleSeasonInfo[1].roundInfo[1].isUnlock);
 		dc.NextSingleRound();
 		Assert.Same(r.singleSeasonInfo[1].roundInfo[0], g.currentSingleRound);
 		Assert.True(g.currentSingleRound.isUnlock);
+	}
+
+	[Theory]
+	[InlineData(DCGameMode.dual)]
+	[InlineData(DCGameMode.hunting)]
+	public void ClearedLastRoundLeavesNextSeasonsFirstRoundOpen(DCGameMode mode)
+	{
+		TestScene.Start();
+		GameData g = TestScene.Select(mode, 29);
+		g.currentDualRound.currentLevel = g.currentHuntingRound.currentLevel = 1;   // a cleared round
+		Assert.True(g.TryUnlockNextRound());
+		GameRecordData r = DataClass.Instance.userData.recordData;
+		bool[] next = mode == DCGameMode.dual
+			? new[] { r.dualSeasonInfo[1].isUnlock, r.dualSeasonInfo[1].roundInfo[0].isUnlocked, r.dualSeasonInfo[1].roundInfo[1].isUnlocked }
+			: new[] { r.huntingSeasonInfo[1].isUnlock, r.huntingSeasonInfo[1].roundInfo[0].isUnlock, r.huntingSeasonInfo[1].roundInfo[1].isUnlock };
+		Assert.Equal(new[] { true, true, false }, next);
 	}
 
 	[Fact]
