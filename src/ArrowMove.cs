@@ -351,16 +351,21 @@ public class ArrowMove : MonoBehaviour {
 		DCUtility.soundPopAtOrigin("canHit", false);
 
 		DataClass.Instance.gameData.OnArrowHitTarget.doAction();
-		isDeadArrow = true;
 			
 		DCAnimation.AddWaitAnim(gameObject, 2.0f, DisableTrail);
-		if(GameObjectProvider.Instance.GetFSM("storyboard").ActiveStateName.IndexOf("shot") >= 0)
+		// The arrow flies on through the cans: every can counts, the storyboard moves on once.
+		if(isDeadArrow == false)
 		{
-			GameObjectProvider.Instance.GetFSM("storyboard").SendEvent("SKIP");
-		}
-		else
-		{
-			GameObjectProvider.Instance.GetFSM("storyboard").SendEvent("NEXT");
+			isDeadArrow = true;
+
+			if(GameObjectProvider.Instance.GetFSM("storyboard").ActiveStateName.IndexOf("shot") >= 0)
+			{
+				GameObjectProvider.Instance.GetFSM("storyboard").SendEvent("SKIP");
+			}
+			else
+			{
+				GameObjectProvider.Instance.GetFSM("storyboard").SendEvent("NEXT");
+			}
 		}
 
 	}

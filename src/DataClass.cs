@@ -371,14 +371,13 @@ public class DataClass : MonoBehaviour
                 DCAchievementManager.Instance.GetAchieveEntityByName("first_win").Increase(1);
             }
 
-            return 1;
-        }
+            // Counted once, when the player wins the season's last round.
+            if (gameData.currentRoundNum >= gameData.currentDualSeason.GetOriginal().roundSize - 1 && !DCAchievementManager.Instance.GetAchieveEntityByName("beating_rivalry").isComplete)
+            {
+                DCAchievementManager.Instance.GetAchieveEntityByName("beating_rivalry").Increase(1);
+            }
 
-        // Reached on every judgement in the season's last round unless the player has already won
-        // above.
-        if (gameData.currentRoundNum >= gameData.currentDualSeason.GetOriginal().roundSize - 1 && !DCAchievementManager.Instance.GetAchieveEntityByName("beating_rivalry").isComplete)
-        {
-            DCAchievementManager.Instance.GetAchieveEntityByName("beating_rivalry").Increase(1);
+            return 1;
         }
 
         if (gameData.playerData.setScore < 4 && gameData.rivalData.setScore >= 4) return 2;

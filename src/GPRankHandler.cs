@@ -84,6 +84,7 @@ public class GPRankHandler : MonoBehaviour {
 			if(rankRecieve != null) {
 				rankRecieve(rankType, rankWindowType, -1);
 			}
+			KillThis();
 		}
 	}
 }

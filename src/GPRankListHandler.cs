@@ -80,6 +80,7 @@ public class GPRankListHandler : MonoBehaviour {
 			if(rankRecieve != null) {
 				rankRecieve(rankType, rankWindowType, null);
 			}
+			KillThis();
 		}
 	}
 }

@@ -16,9 +16,10 @@ public class GPSubmitScoreHandler : MonoBehaviour {
 	int ttlRank = 1;
 	/// <summary>
 	/// Static and shared by every instance, so only one submission is in flight at a time. KillThis
-	/// releases it by setting it to 0.
+	/// of the handler that took it releases it by setting it to 0.
 	/// </summary>
 	public static int submitQueue = 0;
+	bool holdsQueue;
 	public void SubmitScore(long score) {
 		// Non-positive scores are never sent; the callback gets -1.
 		if(score <= 0) {
@@ -42,6 +43,7 @@ public class GPSubmitScoreHandler : MonoBehaviour {
 			}
 			// Takes the slot; it is held until RankRecieve runs.
 			submitQueue++;
+			holdsQueue = true;
 
 			GooglePlayManager.ActionScoreSubmited += OnScoreSubmited;
 			GooglePlayManager.instance.SubmitScoreById(DCConst.GetLeaderID(rankType), scoreBackup);
@@ -61,9 +63,8 @@ public class GPSubmitScoreHandler : MonoBehaviour {
 
 	private void ActionScoreRequestReceived(string leaderboradId, GPBoardTimeSpan span, GPCollectionType collectType, GooglePlayResult result) {
 		Debug.Log("ActionScoreRequestReceived:" + leaderboradId + "==" + DCConst.GetLeaderID(rankType) + ",   rankType:" + rankType);
-		GooglePlayManager.ActionScoreRequestReceivedSpaned -= ActionScoreRequestReceived;
-		
 		if(leaderboradId == DCConst.GetLeaderID(rankType) && span == GPBoardTimeSpan.ALL_TIME && collectType == GPCollectionType.GLOBAL) {
+			GooglePlayManager.ActionScoreRequestReceivedSpaned -= ActionScoreRequestReceived;
 
 			if (result.isSuccess) {
 				GPLeaderBoard board = GooglePlayManager.instance.GetLeaderBoard(DCConst.GetLeaderID(rankType));
@@ -89,7 +90,7 @@ public class GPSubmitScoreHandler : MonoBehaviour {
 
 	private void RankRecieve(int rank) {
 		if(rankRecieve != null) {
-			// Exceptions from the callback are swallowed, so KillThis always runs and the queue
+			// Exceptions from the callback are swallowed, so KillThis always runs and a held queue
 			// slot is released.
 			try {
 				rankRecieve(rankType, rank);
@@ -113,7 +114,7 @@ public class GPSubmitScoreHandler : MonoBehaviour {
 	}
 	
 	void KillThis() {
-		submitQueue = 0;
+		if(holdsQueue) submitQueue = 0;
 		Destroy(gameObject);
 	}
 }

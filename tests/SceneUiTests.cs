@@ -498,12 +498,16 @@ public class SceneUiTests
 		DataClass data = StartRound(DCGameMode.single, 4);
 		GameData g = data.gameData;
 		var can = new GameObject("can") { tag = "Can" }.AddComponent<Collider>();
-		for(int i = 0; i < 10; i++)
+		int events = TestScene.Storyboard.sentEvents.Count;
+		for(int i = 0; i < 5; i++)
 		{
 			ArrowMove arrow = TestScene.Arrow(Vector3.zero);
 			Host.Step();
+			// Through two cans: both count, the storyboard moves on once.
+			arrow.SendMessage("OnCollisionEnter", new Collision(can));
 			arrow.SendMessage("OnCollisionEnter", new Collision(can));
 		}
+		Assert.Equal(events + 5, TestScene.Storyboard.sentEvents.Count);
 		Assert.Equal(10, (int)g.totalBreakPilesNum);
 		Assert.Equal(10, g.BreakPilesNum);
 		// No clears yet: 10 piles a coin.

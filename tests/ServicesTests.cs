@@ -142,11 +142,16 @@ public class ServicesTests
 		Assert.Equal(GPAchievementState.STATE_REVEALED, season2.state);
 
 		GameData g = data.gameData;
-		g.gameMode = DCGameMode.dual;
+		// The season's last round counts for beating_rivalry only once it is won.
+		TestScene.Select(DCGameMode.dual, 29);
+		g.playerData.setScore = 2;
+		Assert.Equal(0, data.JudgeShotResult());
+		Assert.False(achievements.GetAchieveEntityByName("beating_rivalry").isComplete);
 		g.playerData.setScore = 4;
 		g.rivalData.setScore = 0;
 		g.currentTarget.position = new Vector3(0, 0, 20 + g.GetFinalOptionAmt(ItemOptionType.Range));
 		Assert.Equal(1, data.JudgeShotResult());
+		Assert.True(achievements.GetAchieveEntityByName("beating_rivalry").isComplete);
 		Assert.True(achievements.GetAchieveEntityByName("first_win").isComplete);
 		Assert.Equal(GPAchievementState.STATE_UNLOCKED, firstWin.state);
 		// Distance 20 counts a step for orbit_analysis (4 of 5) and the last step of hawk_eye.
@@ -189,6 +194,8 @@ public class ServicesTests
 		Assert.Null(board.GetCurrentPlayerScore(GPBoardTimeSpan.ALL_TIME, GPCollectionType.GLOBAL));
 
 		GPSubmitScoreHandler.NewGPSubmitScoreHandler(0, (type, r) => rank = r).SubmitScore(100);
+		// A rank reply for another board comes first on the shared event.
+		GPRankHandler.NewGPRankHandler(1, 2, null).GetRank();
 		Host.Step(2);
 		Assert.Equal(2, rank);
 	}
