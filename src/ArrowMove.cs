@@ -213,7 +213,7 @@ public class ArrowMove : MonoBehaviour {
 					DataClass.Instance.gameData.currentHitScore = (ObscuredInt) 12;
 					break;
 				case DCGameMode.hunting:
-					DataClass.Instance.gameData.currentHitScore = (ObscuredInt) 14;
+					DataClass.Instance.gameData.currentHitScore = DCConst.animalTargetBullseyeScore;
 					break;
 				}
 			}

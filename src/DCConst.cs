@@ -48,7 +48,7 @@ public class DCConst {
 		
 		// Starts at 10 and divides by enlargetScale once per clear, rounding up: 0→10, 1→7, 2→5,
 		// 3→3, 4→2. Five or more clears return 1 above.
-		ObscuredFloat c = 10f;
+		ObscuredFloat c = bonusCoinPerPiles;
 		
 		for(int i=0;i<bonusClearNum;++i){
 			// This reuses the enlarger scale, so changing enlargetScale also changes this coin

@@ -125,7 +125,7 @@ public class DataClass : MonoBehaviour
     public void SaveUserData()
     {
         // OnEnable accepts saves only up to version 2, so this stamp must stay within that limit.
-        userData.version = 2;
+        userData.version = DCConst.dataVer;
         DCFileManager.writeCacheFile("userData");
     }
 
@@ -199,7 +199,7 @@ public class DataClass : MonoBehaviour
         bool ret = false;
 
         // Reads at most the first 7 entries, so a shorter table does not throw.
-        for (int i = 0; i < Mathf.Min(7, userData.attRewardGetTable.Length); i ++)
+        for (int i = 0; i < Mathf.Min(DCConst.maxAttendance, userData.attRewardGetTable.Length); i ++)
         {
             if (userData.attRewardGetTable[i])
             {
@@ -487,7 +487,7 @@ public class DataClass : MonoBehaviour
 
         // A save above version 2 comes from a newer build. The dialog offers the store page on YES
         // and quits on NO.
-        if (userData.version <= 2)
+        if (userData.version <= DCConst.dataVer)
         {
             userData.VersionMatch();
         }
@@ -503,7 +503,7 @@ public class DataClass : MonoBehaviour
         switch (result)
         {
             case AndroidDialogResult.YES:
-                Application.OpenURL("market://details?id=com.lorrivel.crossbow3d");
+                Application.OpenURL(DCConst.androidShopURL);
                 break;
             case AndroidDialogResult.NO:
                 Application.Quit();

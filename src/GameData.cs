@@ -357,25 +357,25 @@ public class GameData
         var appData = DataClass.Instance.appData;
         switch (gameMode) {
             case DCGameMode.single:
-                int tempValue = Mathf.FloorToInt((playerData.GetTotalScore(10) + playerData.bullsEyeCount * 10) * appData.scoreBonusByLevel[(int)currentSingleRound.currentLevel]);
+                int tempValue = Mathf.FloorToInt((playerData.GetTotalScore(10) + playerData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[(int)currentSingleRound.currentLevel]);
                 // At level 9 or above with at least 3 missions cleared, a flat 100 is added.
-                if(currentSingleRound.currentLevel >= 9 && currentSingleRound.GetClearMissionCount() >= 3) {
-                    return tempValue + 100;
+                if(currentSingleRound.currentLevel >= LevelType.Level_09 && currentSingleRound.GetClearMissionCount() >= 3) {
+                    return tempValue + DCConst.maxRoundLevelBonus;
                 }
                 else {
                     return tempValue;
                 }
 
             case DCGameMode.dual:
-                return Mathf.FloorToInt((playerData.allSetTotalScore + playerData.bullsEyeCount * 10) * appData.scoreBonusByLevel[(int)currentDualRound.currentLevel]);
+                return Mathf.FloorToInt((playerData.allSetTotalScore + playerData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[(int)currentDualRound.currentLevel]);
             case DCGameMode.hunting:
                 // tempValue declared in the single case is reused here; a case section shares one
                 // scope in C#.
-                tempValue = Mathf.FloorToInt((playerAnimalData.GetTotalScore(10) + playerAnimalData.bullsEyeCount * 10) * appData.scoreBonusByLevel[(int)currentHuntingRound.currentLevel]);
+                tempValue = Mathf.FloorToInt((playerAnimalData.GetTotalScore(10) + playerAnimalData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[(int)currentHuntingRound.currentLevel]);
                 // Hunting gets the same +100 at level 9 or above when the last bullseye count
                 // reaches the round's mission number.
-                if (currentHuntingRound.currentLevel >= 9 && currentHuntingRound.lastBullseyeCount >= currentHuntingRound.missionNumber) {
-                    return tempValue + 100;
+                if (currentHuntingRound.currentLevel >= LevelType.Level_09 && currentHuntingRound.lastBullseyeCount >= currentHuntingRound.missionNumber) {
+                    return tempValue + DCConst.maxRoundLevelBonus;
                 } else {
                     return tempValue;
                 }
@@ -552,7 +552,7 @@ public class ScoreAnimalData : ScoreData
         scoreList.Add((int)score);
         // A hit of 14 or more counts as a bullseye and is copied to the current hunting round for
         // the level-9 bonus check.
-        if (score >= 14f) {
+        if (score >= DCConst.animalTargetBullseyeScore) {
             bullsEyeCount++;
             DataClass.Instance.gameData.currentHuntingRound.lastBullseyeCount = bullsEyeCount;
         }

@@ -30,7 +30,7 @@ public class HuntingRoundInfo : MonoBehaviour
         GetComponent<Button>().interactable = data.isUnlock;
         bestScoreObj.SetActive(false);
         levelUpMark.SetActive(data.IsClearMission());
-        maxLevelMark.SetActive(data.currentLevel >= 9);
+        maxLevelMark.SetActive(data.currentLevel >= LevelType.Level_09);
 
         if (data.isUnlock)
         {

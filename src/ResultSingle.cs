@@ -110,7 +110,7 @@ public class ResultSingle : DCAnimateClose
         DCAnimation.Stop(gameObject);
 
         // Each bullseye adds 10 points: a total of 500 with 3 bullseyes counts from 500 to 530.
-        DCAnimation.AddCountAnim(gameObject, gameData.playerData.GetTotalScore((int)GameMode.Single), gameData.playerData.GetTotalScore((int)GameMode.Single) + gameData.playerData.bullsEyeCount * 10, 20, 0.3f, UpdateScore, ShowFinalScore);
+        DCAnimation.AddCountAnim(gameObject, gameData.playerData.GetTotalScore((int)GameMode.Single), gameData.playerData.GetTotalScore((int)GameMode.Single) + gameData.playerData.bullsEyeCount * DCConst.bullsEyeBonus, 20, 0.3f, UpdateScore, ShowFinalScore);
     }
 
     // 최종 점수 표시
@@ -121,7 +121,7 @@ public class ResultSingle : DCAnimateClose
         GameData gameData = DataClass.Instance.gameData;
 
         // Start value for the last count: where the bullseye stage ended, so the counter does not jump.
-        int baseScore = gameData.playerData.GetTotalScore((int)GameMode.Single) + gameData.playerData.bullsEyeCount * 10;
+        int baseScore = gameData.playerData.GetTotalScore((int)GameMode.Single) + gameData.playerData.bullsEyeCount * DCConst.bullsEyeBonus;
 
         DCAnimation.Stop(gameObject);
 

@@ -56,9 +56,9 @@ public
 
         // currentRoundNum is zero-based and shown starting from 1.
         roundNumText.text = (gameData.currentRoundNum + 1).ToString();
-        // The max-level description is always filled with 100.
+        // The max-level description is always filled with the max-level bonus.
         roundMaxLevelDesc.text = string.Format(Localization.Get("singleMaxLevelDesc"),
-            100);
+            DCConst.maxRoundLevelBonus);
         roundTargetScore.text = gameData.GetTargetScore().ToString();
 
         // 점수 증가가 작용중인지

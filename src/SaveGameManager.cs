@@ -180,7 +180,7 @@ public class SaveGameManager : MonoBehaviour
         switch(result)
         {
             case AndroidDialogResult.YES:
-                Application.OpenURL("market://details?id=com.lorrivel.crossbow3d");
+                Application.OpenURL(DCConst.androidShopURL);
                 break;
             case AndroidDialogResult.NO:
                 Application.Quit();

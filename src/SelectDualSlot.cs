@@ -52,9 +52,9 @@ public class SelectDualSlot : MonoBehaviour
 
         // The level-up mark shows when the win count meets the requirement for the current level
         // and the level is below the maximum of 9.
-        levelUpObj.SetActive(roundData.currentLevel < 9 && roundData.winNumber >= appData.reqWinPerLevel[(int)roundData.currentLevel]);
+        levelUpObj.SetActive(roundData.currentLevel < LevelType.Level_09 && roundData.winNumber >= appData.reqWinPerLevel[(int)roundData.currentLevel]);
 
-        crownObj.SetActive(roundData.currentLevel >= 9);
+        crownObj.SetActive(roundData.currentLevel >= LevelType.Level_09);
     }
 
     public void ButtonAct_Self() {

@@ -30,7 +30,7 @@ public class SingleRoundInfo : MonoBehaviour
 
         GetComponent<Button>().interactable = data.isUnlock;
         // Three cleared missions below level 9 mark the round as ready to level up.
-        levelUpMark.SetActive(data.GetClearMissionCount() >= 3 && data.currentLevel < 9);
+        levelUpMark.SetActive(data.GetClearMissionCount() >= 3 && data.currentLevel < LevelType.Level_09);
 
         bestScoreObj.SetActive(false);
         if (data.isUnlock)
@@ -55,7 +55,7 @@ public class SingleRoundInfo : MonoBehaviour
             missionCompleteStar[i].gameObject.SetActive(i < missionClearCount);
         }
 
-        crownObject.SetActive(roundData.currentLevel >= 9);
+        crownObject.SetActive(roundData.currentLevel >= LevelType.Level_09);
     }
 
     /// <summary>
