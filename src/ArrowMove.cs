@@ -91,9 +91,7 @@ public class ArrowMove : MonoBehaviour {
 
 		startPos = arrowObj.position;
 		
-		Vector3 front = (myTrans.forward * speed);
-		
-		rigid.velocity = front;
+		rigid.velocity = myTrans.forward * speed;
 		rigid.isKinematic = false;
 		rigid.useGravity = false;
 
@@ -203,14 +201,14 @@ public class ArrowMove : MonoBehaviour {
 			// Other modes keep the last score.
 			if(DataClass.Instance.gameData.GetFinalOptionAmt(ItemOptionType.BullsShot) > 0)
 			{
-				DataClass.Instance.gameData.currenHitDistance = (ObscuredFloat) 0.01f;
+				DataClass.Instance.gameData.currenHitDistance = 0.01f;
 				switch(DataClass.Instance.gameData.gameMode)
 				{
 				case DCGameMode.single:
-					DataClass.Instance.gameData.currentHitScore = (ObscuredInt) 10;
+					DataClass.Instance.gameData.currentHitScore = 10;
 					break;
 				case DCGameMode.dual:
-					DataClass.Instance.gameData.currentHitScore = (ObscuredInt) 12;
+					DataClass.Instance.gameData.currentHitScore = 12;
 					break;
 				case DCGameMode.hunting:
 					DataClass.Instance.gameData.currentHitScore = DCConst.animalTargetBullseyeScore;
@@ -219,8 +217,8 @@ public class ArrowMove : MonoBehaviour {
 			}
 			else
 			{
-				DataClass.Instance.gameData.currenHitDistance = (ObscuredFloat) tctr.GetDistance(pinPoint.position);
-				DataClass.Instance.gameData.currentHitScore = (ObscuredInt) tctr.GetScore(pinPoint.position);
+				DataClass.Instance.gameData.currenHitDistance = tctr.GetDistance(pinPoint.position);
+				DataClass.Instance.gameData.currentHitScore = tctr.GetScore(pinPoint.position);
 			}
 			DCUtility.soundPopAtOrigin("hit", false);
 			DataClass.Instance.gameData.OnArrowHitTarget.doAction();
@@ -376,9 +374,9 @@ public class ArrowMove : MonoBehaviour {
 		{
 			// Using Time.deltaTime as the lerp factor closes about 2% of the x and z gap per 0.02
 			// step. y is left to gravity.
-			rigid.velocity = new Vector3(Mathf.Lerp(rigid.velocity.x, windEffectedDir.x, Time.deltaTime * 1.0f),
+			rigid.velocity = new Vector3(Mathf.Lerp(rigid.velocity.x, windEffectedDir.x, Time.deltaTime),
 			                             rigid.velocity.y,
-			                             Mathf.Lerp(rigid.velocity.z, windEffectedDir.z, Time.deltaTime * 1.0f));
+			                             Mathf.Lerp(rigid.velocity.z, windEffectedDir.z, Time.deltaTime));
 		}
 
 

@@ -36,13 +36,9 @@ public class CharOutfit : MonoBehaviour {
 		UserData userData = DataClass.Instance.userData;
 		ItemOriginalData bowData;
 		ItemOriginalData gloveData;
-		ItemOriginalData arrowData;
-		ItemOriginalData quiverData;
 
 		bowData = userData.GetEquippedItem(ItemType.bow);
 		gloveData = userData.GetEquippedItem(ItemType.glove);
-		arrowData = userData.GetEquippedItem(ItemType.arrow);
-		quiverData = userData.GetEquippedItem(ItemType.quiver);
 
 		if(bowPoint != null)
 		{

@@ -36,7 +36,7 @@ public class CrossbowOutfit : MonoBehaviour {
 		if(arrowObj!= null)
 		{
 			// The bolt is removed 0.05 s after the shoot animation starts.
-			UnityEngine.GameObject.Destroy(arrowObj,0.05f);
+			Destroy(arrowObj,0.05f);
 		}
 	}
 }

@@ -29,8 +29,8 @@ public class DCCostControl : MonoBehaviour  {
 			}
 			else{
 				// A limit of zero or less turns shortening off.
-				if(shortingLimit > 0 && (int)cost.amount>shortingLimit){
-					amountText.text = DCUtility.intToSimple((int)cost.amount, true);			
+				if(shortingLimit > 0 && cost.amount>shortingLimit){
+					amountText.text = DCUtility.intToSimple(cost.amount, true);			
 				}else{
 					amountText.text = cost.amount.ToString("N0");			
 				}

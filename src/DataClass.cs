@@ -452,16 +452,14 @@ public class DataClass : MonoBehaviour
         {
             Debug.Log("Internal");
             //This is Android internal path. 
-            userData = ((DCFileManager.readFileBody("userData")) as UserData);
+            userData = DCFileManager.readFileBody("userData") as UserData;
         }
         else
         {
             Debug.Log("External");
             //Is External Path... Something Wrong.
-            userData = ((DCFileManager.readFileBody("userData")) as UserData);
-            // Kept as an object so it can be put into the file data as FileBody below.
-            object internalFileBody = DCFileManager.readInnerFileBody("userData") as UserData;
-            var internalUserData = internalFileBody as UserData;
+            userData = DCFileManager.readFileBody("userData") as UserData;
+            var internalUserData = DCFileManager.readInnerFileBody("userData") as UserData;
 
             // Coins from both files are summed before anything else is compared.
             userData.CoinNum += internalUserData.CoinNum;
@@ -471,7 +469,7 @@ public class DataClass : MonoBehaviour
             {
                 int coin = userData.CoinNum;
                 DCFileData filedata = DCFileManager.getFileData("userData");
-                filedata.FileBody = internalFileBody;
+                filedata.FileBody = internalUserData;
                 userData = filedata.FileBody as UserData;
                 userData.CoinNum = coin;
             }

@@ -128,7 +128,7 @@ public class GameData
     /// assigned before the first write.
     /// </summary>
     public int PlayerRemainArrow {
-        get { return (int)playerRemainArrow; }
+        get { return playerRemainArrow; }
         set {
             playerRemainArrow = value;
             OnPlayerRemainArrow.doAction(playerRemainArrow);
@@ -140,7 +140,7 @@ public class GameData
     /// is not touched here.
     /// </summary>
     public int BreakPilesNum {
-        get { return (int)breakPilesNum; }
+        get { return breakPilesNum; }
         set {
             breakPilesNum = value;
             OnBreakPilesNumChange.doAction(breakPilesNum);
@@ -357,7 +357,7 @@ public class GameData
         var appData = DataClass.Instance.appData;
         switch (gameMode) {
             case DCGameMode.single:
-                int tempValue = Mathf.FloorToInt((playerData.GetTotalScore(10) + playerData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[(int)currentSingleRound.currentLevel]);
+                int tempValue = Mathf.FloorToInt((playerData.GetTotalScore(10) + playerData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[currentSingleRound.currentLevel]);
                 // At level 9 or above with at least 3 missions cleared, a flat 100 is added.
                 if(currentSingleRound.currentLevel >= LevelType.Level_09 && currentSingleRound.GetClearMissionCount() >= 3) {
                     return tempValue + DCConst.maxRoundLevelBonus;
@@ -367,11 +367,11 @@ public class GameData
                 }
 
             case DCGameMode.dual:
-                return Mathf.FloorToInt((playerData.allSetTotalScore + playerData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[(int)currentDualRound.currentLevel]);
+                return Mathf.FloorToInt((playerData.allSetTotalScore + playerData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[currentDualRound.currentLevel]);
             case DCGameMode.hunting:
                 // tempValue declared in the single case is reused here; a case section shares one
                 // scope in C#.
-                tempValue = Mathf.FloorToInt((playerAnimalData.GetTotalScore(10) + playerAnimalData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[(int)currentHuntingRound.currentLevel]);
+                tempValue = Mathf.FloorToInt((playerAnimalData.GetTotalScore(10) + playerAnimalData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[currentHuntingRound.currentLevel]);
                 // Hunting gets the same +100 at level 9 or above when the last bullseye count
                 // reaches the round's mission number.
                 if (currentHuntingRound.currentLevel >= LevelType.Level_09 && currentHuntingRound.lastBullseyeCount >= currentHuntingRound.missionNumber) {
@@ -498,17 +498,17 @@ public class GameData
         var userSeason = DataClass.Instance.userData.recordData;
         for(var i = 0; i < SingleSeasonOrigianlData.list.Count; ++i) {
             if(SingleSeasonOrigianlData.list[i].backgroundId == bgId) {
-                return userSeason.singleSeasonInfo[(int)SingleSeasonOrigianlData.list[i].seasonNumber].isUnlock;
+                return userSeason.singleSeasonInfo[SingleSeasonOrigianlData.list[i].seasonNumber].isUnlock;
             }
         }
         for (var i = 0; i < DualSeasonOrigianlData.list.Count; ++i) {
             if (DualSeasonOrigianlData.list[i].backgroundId == bgId) {
-                return userSeason.dualSeasonInfo[(int)DualSeasonOrigianlData.list[i].seasonNumber].isUnlock;
+                return userSeason.dualSeasonInfo[DualSeasonOrigianlData.list[i].seasonNumber].isUnlock;
             }
         }
         for (var i = 0; i < HuntingSeasonOriginalData.list.Count; ++i) {
             if (HuntingSeasonOriginalData.list[i].backgroundId == bgId) {
-                return userSeason.huntingSeasonInfo [(int)HuntingSeasonOriginalData.list[i].seasonNumber].isUnlock;
+                return userSeason.huntingSeasonInfo [HuntingSeasonOriginalData.list[i].seasonNumber].isUnlock;
             }
         }
         return false;

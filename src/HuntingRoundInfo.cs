@@ -23,9 +23,9 @@ public class HuntingRoundInfo : MonoBehaviour
         roundNumber = data.roundNumber;
         roundData = data;
         roundNumText.text = (roundNumber + 1).ToString();
-        levelText.text = ((int)roundData.currentLevel + 1).ToString();
+        levelText.text = (roundData.currentLevel + 1).ToString();
         // Level 0..9 fills the gauge 0..1, e.g. level 3 fills one third.
-        levelGauge.fillAmount = (int)roundData.currentLevel / 9f;
+        levelGauge.fillAmount = roundData.currentLevel / 9f;
 
         GetComponent<Button>().interactable = data.isUnlock;
         bestScoreObj.SetActive(false);

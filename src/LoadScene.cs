@@ -202,8 +202,7 @@ public class LoadScene : MonoBehaviour {
 		Debug.Log("RequestResult : " + result);
 		if (result)
 		{
-			bool b = RequestPermissions();
-			if (b)
+			if (RequestPermissions())
 			{
 				//로딩창씬이동
 				SignToSocialInLoading();
@@ -222,8 +221,7 @@ public class LoadScene : MonoBehaviour {
 		effect.SetActive(true);
 		interect.TabSelect(1);
 
-		bool b = RequestPermissions();
-		if (b)
+		if (RequestPermissions())
 		{
 			//로딩창씬이동
 			SignToSocialInLoading();

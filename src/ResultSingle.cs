@@ -94,7 +94,7 @@ public class ResultSingle : DCAnimateClose
         DCAnimation.Stop(gameObject);
         // Counts from 0 up to the set total in 20 steps over 0.3 seconds, then calls
         // ShowBullsBonus.
-        DCAnimation.AddCountAnim(gameObject, 0, (long)gameData.playerData.GetTotalScore((int)GameMode.Single), 20, 0.3f, UpdateScore, ShowBullsBonus);
+        DCAnimation.AddCountAnim(gameObject, 0, gameData.playerData.GetTotalScore((int)GameMode.Single), 20, 0.3f, UpdateScore, ShowBullsBonus);
     }
 
     // 불스아이 보너스 표시

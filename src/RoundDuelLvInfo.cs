@@ -39,7 +39,7 @@ public class RoundDuelLvInfo : MonoBehaviour {
         if (reqWinNumText != null)
         {
             if (currentRound.currentLevel < LevelType.Level_09)
-                reqWinNumText.text = "/" + appData.reqWinPerLevel[(int)currentRound.currentLevel].ToString();
+                reqWinNumText.text = "/" + appData.reqWinPerLevel[currentRound.currentLevel].ToString();
             else
                 reqWinNumText.text = "MAX";
         }
@@ -47,7 +47,7 @@ public class RoundDuelLvInfo : MonoBehaviour {
         if (winGauge != null)
         {
             if (currentRound.currentLevel < LevelType.Level_09)
-                winGauge.fillAmount = currentRound.winNumber / (float)appData.reqWinPerLevel[(int)currentRound.currentLevel];
+                winGauge.fillAmount = currentRound.winNumber / (float)appData.reqWinPerLevel[currentRound.currentLevel];
             else
                 winGauge.fillAmount = 1.0f;
         }
@@ -55,13 +55,13 @@ public class RoundDuelLvInfo : MonoBehaviour {
         if(levelNumText != null)
         {
             // Levels are zero-based; Level 0 is shown as 1.
-            levelNumText.text = ((int)currentRound.currentLevel + 1).ToString();
+            levelNumText.text = (currentRound.currentLevel + 1).ToString();
         }
 
         if (scoreBonusText != null)
         {
             // One decimal place: a bonus of 1.5 shows as "SCORE x 1.5".
-            scoreBonusText.text = string.Format("SCORE x {0:0.0}", appData.scoreBonusByLevel[(int)currentRound.currentLevel]);
+            scoreBonusText.text = string.Format("SCORE x {0:0.0}", appData.scoreBonusByLevel[currentRound.currentLevel]);
         }
     }
 }

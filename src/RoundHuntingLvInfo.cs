@@ -28,13 +28,13 @@ public class RoundHuntingLvInfo : MonoBehaviour {
         if (levelNumText != null)
         {
             // Levels are zero-based and shown starting from 1.
-            levelNumText.text = ((int)currentRound.currentLevel + 1).ToString();
+            levelNumText.text = (currentRound.currentLevel + 1).ToString();
         }
 
         if (scoreBonusText != null)
         {
             // scoreBonusByLevel needs an entry for every level the round can reach.
-            scoreBonusText.text = string.Format("SCORE x {0:0.0}", appData.scoreBonusByLevel[(int)currentRound.currentLevel]);
+            scoreBonusText.text = string.Format("SCORE x {0:0.0}", appData.scoreBonusByLevel[currentRound.currentLevel]);
         }
     }
 }

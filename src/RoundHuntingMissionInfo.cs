@@ -37,7 +37,6 @@ public class RoundHuntingMissionInfo : MonoBehaviour {
     {
         HuntingRoundData currentRound = DataClass.Instance.gameData.currentHuntingRound;
         AppData appData = DataClass.Instance.appData;
-        GameData gameData = DataClass.Instance.gameData;
 
         if (currentRound == null)
             return;
@@ -59,19 +58,19 @@ public class RoundHuntingMissionInfo : MonoBehaviour {
         if(gaugeImg != null)
         {
             // A missionNumber of 0 gives a NaN or infinite fill amount.
-            gaugeImg.fillAmount = (float)currentRound.lastBullseyeCount / (float)currentRound.missionNumber;
+            gaugeImg.fillAmount = (float)currentRound.lastBullseyeCount / currentRound.missionNumber;
         }
 
         if (levelNumText != null)
         {
             // Levels are zero-based and shown starting from 1.
-            levelNumText.text = ((int)currentRound.currentLevel + 1).ToString();
+            levelNumText.text = (currentRound.currentLevel + 1).ToString();
         }
 
         if (scoreBonusText != null)
         {
             // One decimal place, taken from the bonus table by the current level.
-            scoreBonusText.text = string.Format("SCORE x {0:0.0}", appData.scoreBonusByLevel[(int)currentRound.currentLevel]);
+            scoreBonusText.text = string.Format("SCORE x {0:0.0}", appData.scoreBonusByLevel[currentRound.currentLevel]);
         }
     }
 }

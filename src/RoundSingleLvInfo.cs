@@ -28,13 +28,13 @@ public class RoundSingleLvInfo : MonoBehaviour {
         if (levelNumText != null)
         {
             // Levels are zero-based and shown starting from 1.
-            levelNumText.text = ((int)currentRound.currentLevel + 1).ToString();
+            levelNumText.text = (currentRound.currentLevel + 1).ToString();
         }
 
         if (scoreBonusText != null)
         {
             // One decimal place, taken from the bonus table by the current level.
-            scoreBonusText.text = string.Format("SCORE x {0:0.0}", appData.scoreBonusByLevel[(int)currentRound.currentLevel]);
+            scoreBonusText.text = string.Format("SCORE x {0:0.0}", appData.scoreBonusByLevel[currentRound.currentLevel]);
         }
     }
 }

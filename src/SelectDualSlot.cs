@@ -39,8 +39,8 @@ public class SelectDualSlot : MonoBehaviour
         // Level text and gauge are only refreshed for unlocked rounds; locked slots keep whatever
         // they showed before.
         if (data.isUnlocked) {
-            levelText.text = ((int)data.currentLevel + 1).ToString();
-            levelGauge.fillAmount = (int)roundData.currentLevel / 9f;
+            levelText.text = (data.currentLevel + 1).ToString();
+            levelGauge.fillAmount = roundData.currentLevel / 9f;
         }
 
 
@@ -52,7 +52,7 @@ public class SelectDualSlot : MonoBehaviour
 
         // The level-up mark shows when the win count meets the requirement for the current level
         // and the level is below the maximum of 9.
-        levelUpObj.SetActive(roundData.currentLevel < LevelType.Level_09 && roundData.winNumber >= appData.reqWinPerLevel[(int)roundData.currentLevel]);
+        levelUpObj.SetActive(roundData.currentLevel < LevelType.Level_09 && roundData.winNumber >= appData.reqWinPerLevel[roundData.currentLevel]);
 
         crownObj.SetActive(roundData.currentLevel >= LevelType.Level_09);
     }

@@ -24,8 +24,8 @@ public class SingleRoundInfo : MonoBehaviour
         roundNumber = data.roundNumber;
         roundData = data;
         roundNumText.text = (roundNumber + 1).ToString();
-        levelText.text = ((int)roundData.currentLevel + 1).ToString();
-        levelGauge.fillAmount = (int)roundData.currentLevel / 9f;
+        levelText.text = (roundData.currentLevel + 1).ToString();
+        levelGauge.fillAmount = roundData.currentLevel / 9f;
         var missionClearCount = roundData.GetClearMissionCount();
 
         GetComponent<Button>().interactable = data.isUnlock;
