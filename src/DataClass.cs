@@ -221,9 +221,9 @@ public class DataClass : MonoBehaviour
         // DontRequireReceiver stops an error when no child handles UpdateTargetScale.
         gameData.currentTarget.gameObject.BroadcastMessage("UpdateTargetScale", SendMessageOptions.DontRequireReceiver);
         
-        InGameMenu inGme = FindObjectOfType<InGameMenu>();
-        if (inGme != null)
-            inGme.Refresh();
+        InGameMenu inGameMenu = FindObjectOfType<InGameMenu>();
+        if (inGameMenu != null)
+            inGameMenu.Refresh();
 
         if (gameData.gameMode == DCGameMode.friend)
         {

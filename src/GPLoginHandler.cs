@@ -79,12 +79,12 @@ public class GPLoginHandler : MonoBehaviour {
 	}
 	
 	public static GPLoginHandler NewGPLoginHandler(Action<bool> _loginRecieve) {
-		var loadHandler = new GameObject("loginHandler").AddComponent<GPLoginHandler>();
-		loadHandler.loginRecieve = _loginRecieve;
+		var loginHandler = new GameObject("loginHandler").AddComponent<GPLoginHandler>();
+		loginHandler.loginRecieve = _loginRecieve;
 		
-		DontDestroyOnLoad(loadHandler.gameObject);
+		DontDestroyOnLoad(loginHandler.gameObject);
 		
-		return loadHandler;
+		return loginHandler;
 	}
 	
 	/// <summary>

@@ -357,27 +357,25 @@ public class GameData
         var appData = DataClass.Instance.appData;
         switch (gameMode) {
             case DCGameMode.single:
-                int tempValue = Mathf.FloorToInt((playerData.GetTotalScore(10) + playerData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[currentSingleRound.currentLevel]);
+                int finalScore = Mathf.FloorToInt((playerData.GetTotalScore(10) + playerData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[currentSingleRound.currentLevel]);
                 // At level 9 or above with at least 3 missions cleared, a flat 100 is added.
                 if(currentSingleRound.currentLevel >= LevelType.Level_09 && currentSingleRound.GetClearMissionCount() >= 3) {
-                    return tempValue + DCConst.maxRoundLevelBonus;
+                    return finalScore + DCConst.maxRoundLevelBonus;
                 }
                 else {
-                    return tempValue;
+                    return finalScore;
                 }
 
             case DCGameMode.dual:
                 return Mathf.FloorToInt((playerData.allSetTotalScore + playerData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[currentDualRound.currentLevel]);
             case DCGameMode.hunting:
-                // tempValue declared in the single case is reused here; a case section shares one
-                // scope in C#.
-                tempValue = Mathf.FloorToInt((playerAnimalData.GetTotalScore(10) + playerAnimalData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[currentHuntingRound.currentLevel]);
+                finalScore = Mathf.FloorToInt((playerAnimalData.GetTotalScore(10) + playerAnimalData.bullsEyeCount * DCConst.bullsEyeBonus) * appData.scoreBonusByLevel[currentHuntingRound.currentLevel]);
                 // Hunting gets the same +100 at level 9 or above when the last bullseye count
                 // reaches the round's mission number.
                 if (currentHuntingRound.currentLevel >= LevelType.Level_09 && currentHuntingRound.lastBullseyeCount >= currentHuntingRound.missionNumber) {
-                    return tempValue + DCConst.maxRoundLevelBonus;
+                    return finalScore + DCConst.maxRoundLevelBonus;
                 } else {
-                    return tempValue;
+                    return finalScore;
                 }
             default:
                 return 0;
@@ -495,20 +493,20 @@ public class GameData
     /// Single seasons are checked first, then dual, then hunting. An unknown id gives false.
     /// </summary>
     public bool IsBgAvailable(string bgId) {
-        var userSeason = DataClass.Instance.userData.recordData;
+        var recordData = DataClass.Instance.userData.recordData;
         for(var i = 0; i < SingleSeasonOrigianlData.list.Count; ++i) {
             if(SingleSeasonOrigianlData.list[i].backgroundId == bgId) {
-                return userSeason.singleSeasonInfo[SingleSeasonOrigianlData.list[i].seasonNumber].isUnlock;
+                return recordData.singleSeasonInfo[SingleSeasonOrigianlData.list[i].seasonNumber].isUnlock;
             }
         }
         for (var i = 0; i < DualSeasonOrigianlData.list.Count; ++i) {
             if (DualSeasonOrigianlData.list[i].backgroundId == bgId) {
-                return userSeason.dualSeasonInfo[DualSeasonOrigianlData.list[i].seasonNumber].isUnlock;
+                return recordData.dualSeasonInfo[DualSeasonOrigianlData.list[i].seasonNumber].isUnlock;
             }
         }
         for (var i = 0; i < HuntingSeasonOriginalData.list.Count; ++i) {
             if (HuntingSeasonOriginalData.list[i].backgroundId == bgId) {
-                return userSeason.huntingSeasonInfo [HuntingSeasonOriginalData.list[i].seasonNumber].isUnlock;
+                return recordData.huntingSeasonInfo [HuntingSeasonOriginalData.list[i].seasonNumber].isUnlock;
             }
         }
         return false;

@@ -21,11 +21,11 @@ public class HuntingRoundControl : MonoBehaviour
             // Fixed at 30, so every hunting season must have at least 30 rounds in roundInfo.
             for (int i = 0; i < 30; i++)
             {
-                var thisSeason = Instantiate(buttonPrefab) as Transform;
-                thisSeason.SetParent(parentsObj);
+                var roundButton = Instantiate(buttonPrefab) as Transform;
+                roundButton.SetParent(parentsObj);
                 // Reset scale after reparenting so the buttons keep their prefab size.
-                thisSeason.localScale = Vector3.one;
-                HuntingRoundInfo script = thisSeason.GetComponent<HuntingRoundInfo>();
+                roundButton.localScale = Vector3.one;
+                HuntingRoundInfo script = roundButton.GetComponent<HuntingRoundInfo>();
                 buttonList.Add(script);
             }
         }

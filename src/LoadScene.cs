@@ -93,11 +93,11 @@ public class LoadScene : MonoBehaviour {
 		interect.TabSelect(-1);
 		effect.SetActive(false);
 
-		string msg = Localization.Get("storage");
-		string title = Localization.Get("storageCon");
+		string title = Localization.Get("storage");
+		string msg = Localization.Get("storageCon");
 		permissionList = new List<Permission>();
 		PermissionPlugin.AndroidPermission[] storage = { PermissionPlugin.AndroidPermission.READ_EXTERNAL_STORAGE, PermissionPlugin.AndroidPermission.WRITE_EXTERNAL_STORAGE };
-		permissionList.Add(new Permission(storage, msg, title));
+		permissionList.Add(new Permission(storage, title, msg));
 
 		StartCoroutine("CheckPermissions");
 	}

@@ -16,10 +16,10 @@ public class SelectDualRound : MonoBehaviour
             buttonList = new List<SelectDualSlot>();
 
             for (int i = 0; i < 30; i++) {
-                var thisSeason = Instantiate(buttonPrefab) as Transform;
-                thisSeason.SetParent(parentsObj);
-                thisSeason.localScale = Vector3.one;
-                SelectDualSlot script = thisSeason.GetComponent<SelectDualSlot>();
+                var roundButton = Instantiate(buttonPrefab) as Transform;
+                roundButton.SetParent(parentsObj);
+                roundButton.localScale = Vector3.one;
+                SelectDualSlot script = roundButton.GetComponent<SelectDualSlot>();
                 buttonList.Add(script);
             }
         }

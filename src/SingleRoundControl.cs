@@ -15,10 +15,10 @@ public class SingleRoundControl : MonoBehaviour
 
             for (int i = 0; i < 30; i++)
             {
-                var thisSeason = Instantiate(buttonPrefab) as Transform;
-                thisSeason.SetParent(parentsObj);
-                thisSeason.localScale = Vector3.one;
-                SingleRoundInfo script = thisSeason.GetComponent<SingleRoundInfo>();
+                var roundButton = Instantiate(buttonPrefab) as Transform;
+                roundButton.SetParent(parentsObj);
+                roundButton.localScale = Vector3.one;
+                SingleRoundInfo script = roundButton.GetComponent<SingleRoundInfo>();
                 buttonList.Add(script);
             }
         }
