@@ -1,8 +1,7 @@
 using UnityEngine;
 
 
-public
-    class AddArrowPop : DCObject
+public class AddArrowPop : DCObject
 {
        public override void Startup(object arg)
        {

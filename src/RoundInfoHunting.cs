@@ -3,8 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 
 // 사냥 라운드 정보 표시
-public
-    class RoundInfoHunting : DCAnimateClose
+public class RoundInfoHunting : DCAnimateClose
 {
     const string UNITY_AD_EDITOR = "rewardedVideoZone";
     const string UNITY_AD = "reward";

@@ -3,8 +3,7 @@ using UnityEngine.UI;
 using UnityEngine.Advertisements;
 
 // 싱글 라운드 정보 표시
-public
-    class RoundInfoSingle : DCAnimateClose
+public class RoundInfoSingle : DCAnimateClose
 {
     const string UNITY_AD_EDITOR = "rewardedVideoZone";
     const string UNITY_AD = "reward";

@@ -2,8 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 
 
-public
-    class ScorePop : DCObject
+public class ScorePop : DCObject
 {
     /// <summary>
     /// 점수 표시 오브젝트 참조
