@@ -1,4 +1,4 @@
-// Jobs 1, 8, 9, 10, 11: the save, and the round rules of DataClass/GameData on the shipped data.
+// The save, and the round rules of DataClass/GameData on the shipped data.
 using System.IO;
 using UnityEngine;
 using Xunit;

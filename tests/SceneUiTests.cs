@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 3 to 7, 10 and 12 to 15 (scene objects and UI), started where a button, Unity or the storyboard
+// Scene objects and UI, started where a button, Unity or the storyboard
 // starts them, then the rules they rest on.
 public class SceneUiTests
 {

@@ -1,4 +1,4 @@
-// Jobs 2, 13 (the ad), 16-19: loading screen, Google Play sign-in, achievements, leaderboards, cloud save.
+// Loading screen, the ad, Google Play sign-in, achievements, leaderboards, cloud save.
 using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.Advertisements;
